@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class RabbitFactory : MonoBehaviour {
+    public GameObject autoRabbitPrefab;
+    public float percentage = 30;
+    public Vector3 generatingPosition=new Vector3(0,0,0);
+
+	// Update is called once per frame
+	void Update () {
+        // Rolled every frame, so the spawn rate depends on frame rate; 30 gives about 0.3 rabbits
+        // per frame.
+        if (Director.Percentage(percentage))
+        {
+            GameObject _rabbit=Instantiate(autoRabbitPrefab,generatingPosition,Quaternion.Euler(new Vector3(0,0,0))) as GameObject;
+        }
+	}
+}
