@@ -81,10 +81,10 @@ public class TitleTests : Play {
         factory.percentage = 0;
         AutoRabbit auto = Engine.scene.Last(obj => obj.name == "AutoRabbit").GetComponent<AutoRabbit>();
         Transform warp = GameObject.Find("WarpPoint").transform;
-        auto.firstPosition = new Vector2(warp.position.x, 0);
+        auto.firstPosition = new Vector2(warp.position.x + 0.5f, 0);
         auto.percentage = 100;
         Run(8);
-        Assert.Equal(warp.position.x - 8 * 0.04f, auto.transform.position.x, 3);
+        Assert.Equal(warp.position.x + 0.5f - 8 * 0.04f, auto.transform.position.x, 3);
         Assert.NotEqual("auto1", auto.GetComponent<SpriteRenderer>().sprite.name);
         Run(1);
         Assert.Equal("auto1", auto.GetComponent<SpriteRenderer>().sprite.name);
@@ -97,7 +97,7 @@ public class TitleTests : Play {
         }
         Assert.Equal("auto0", auto.GetComponent<SpriteRenderer>().sprite.name);
         Assert.True(auto.transform.position.x < warp.position.x - 0.32f);
-        auto.transform.position = new Vector2(0, auto.deleteY - 0.1f);
+        auto.transform.position = new Vector2(0, auto.deleteY - 1);
         Run(1);
         Assert.DoesNotContain(auto.gameObject, Engine.scene);
     }

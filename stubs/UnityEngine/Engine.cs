@@ -15,6 +15,7 @@ namespace UnityEngine {
         public static List<AudioClip> played = new List<AudioClip>();
         public static bool quit;
         internal static string levelToLoad;
+        internal static bool loading;
         internal static List<GameObject> destroyed = new List<GameObject>();
         static HashSet<(BoxCollider2D, BoxCollider2D)> touching = new HashSet<(BoxCollider2D, BoxCollider2D)>();
 
@@ -22,7 +23,7 @@ namespace UnityEngine {
             scene.Clear();
             destroyed.Clear();
             touching.Clear();
-            levelToLoad = null;
+            loading = false;
             Application.loadedLevelName = name;
             scenes[name]();
         }
@@ -74,7 +75,7 @@ namespace UnityEngine {
                 Leave(obj);
             }
             destroyed.Clear();
-            if (levelToLoad != null) {
+            if (loading) {
                 Load(levelToLoad);
             }
         }

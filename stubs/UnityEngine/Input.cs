@@ -58,6 +58,7 @@ namespace UnityEngine {
         // The scene is replaced at the end of the frame.
         public static void LoadLevel(string name) {
             Engine.levelToLoad = name;
+            Engine.loading = true;
         }
 
         public static void Quit() {
