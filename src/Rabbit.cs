@@ -352,7 +352,7 @@ public class Rabbit : MonoBehaviour {
   }
   void Goal() {
     // With no next stage name, Z does nothing on the clear screen.
-    if(nextstage != null) {
+    if(!string.IsNullOrEmpty(nextstage)) {
       if(Input.GetKey(KeyCode.Z))
         Application.LoadLevel(nextstage);
     }

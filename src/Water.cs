@@ -52,6 +52,12 @@ public class Water : WaterBase
 
     public override void ChangeState()
     {
+        // A change during a fade turns it back from the alpha it has reached.
+        if (isChanging)
+        {
+            _on = !_on;
+            return;
+        }
         isChanging = true;
         // The fade starts from the current end state, either fully shown or fully hidden.
         if (on)

@@ -146,6 +146,9 @@ public class StageTests : Play {
         Player.nextstage = null;
         Run(1, KeyCode.Z);
         Assert.NotNull(Player);
+        Player.nextstage = "";
+        Run(1, KeyCode.Z);
+        Assert.NotNull(Player);
         Player.nextstage = next;
         Run(1, KeyCode.Z);
         Assert.Equal(Rabbit.Title, Application.loadedLevelName);
@@ -178,6 +181,15 @@ public class StageTests : Play {
         Run(20);
         Assert.Equal("switch up", Find<SpriteRenderer>("WaterSwitch").sprite.name);
         Assert.Equal("gate closed", Find<SpriteRenderer>("WaterGate").sprite.name);
+        Assert.True(water.GetComponent<BoxCollider2D>().enabled);
+        Assert.Equal(1, water.GetComponent<SpriteRenderer>().color.a);
+
+        // A second switch pressed while the water still fades turns the fade back.
+        Stage("Rssw");
+        Find<RabbitStarter>("RabbitStarter").rabbit.GetComponent<Rabbit>().t = 2;
+        Run(8, KeyCode.RightArrow);
+        water = Find<Water>("Water");
+        Run(20);
         Assert.True(water.GetComponent<BoxCollider2D>().enabled);
         Assert.Equal(1, water.GetComponent<SpriteRenderer>().color.a);
 
