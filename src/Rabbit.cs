@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class Rabbit : MonoBehaviour {
-  private Vector3 CD=Vector3.zero;
+  private Vector3 cameraStart=Vector3.zero;
   public const string Wall="Wall";
   public const string Turtle="Turtle";
   public const string Stone="Stone";
@@ -10,14 +10,14 @@ public class Rabbit : MonoBehaviour {
   public const string ninjin="Food";//ninjin
   public const string goal="Goal";
   public const string toge="Toge";
-  private float V;
+  private float stepSize;
   public float t;
   public int a;
   Vector3 direction=Vector3.zero;
-  Vector2 D=Vector2.zero;
-  Vector2 Da=Vector2.zero;
-  Vector2 _D=Vector2.zero;
-  Vector2 Dp=Vector2.zero;
+  Vector2 hopStart=Vector2.zero;
+  Vector2 hopEnd=Vector2.zero;
+  Vector2 step=Vector2.zero;
+  Vector2 hopOffset=Vector2.zero;
   public float food;
   public float syohi;
   public float kaihuku;
@@ -46,10 +46,10 @@ public class Rabbit : MonoBehaviour {
   public float jumplos;
 
   private bool wait=false;
-  bool d=true;
+  bool firstDeadFrame=true;
   [System.NonSerialized]
   public Animator animator;
-  int d2;
+  int deadGuiCount;
   GUIStyle sty;
   [SerializeField]
   public Texture ninjinber;
@@ -73,14 +73,15 @@ public class Rabbit : MonoBehaviour {
   void Start() {
     // Per-frame step size: one tile is 0.32 units split into t steps, e.g. t=8 gives 0.04 per
     // step.
-    V=0.32f/t;
-    D=this.transform.position;
-    // D and Da start equal to the spawn point, so a Wall hit before any move snaps back to where
-    // it already is.
-    this.transform.position=Da=D;
-    // Camera z is -2 so it stays in front of the sprites; CD keeps this z for later snap-backs.
+    stepSize=0.32f/t;
+    hopStart=this.transform.position;
+    // hopStart and hopEnd start equal to the spawn point, so a Wall hit before any move snaps back
+    // to where it already is.
+    this.transform.position=hopEnd=hopStart;
+    // Camera z is -2 so it stays in front of the sprites; cameraStart keeps this z for later
+    // snap-backs.
     camera.transform.position=new Vector3(this.transform.position.x,this.transform.position.y,-2f);
-    CD=camera.transform.position;
+    cameraStart=camera.transform.position;
 
     //アニメーションのコンポーネントを入れる。
     animator=GetComponent<Animator>();
@@ -115,8 +116,8 @@ public class Rabbit : MonoBehaviour {
     // it.
     if(coll.gameObject.tag == Wall||coll.gameObject.tag==River) {
       wait=false;
-      this.transform.position=D;
-      camera.transform.position=CD;
+      this.transform.position=hopStart;
+      camera.transform.position=cameraStart;
       animator.SetBool("move",false);
 
     }
@@ -125,7 +126,7 @@ public class Rabbit : MonoBehaviour {
       sound.Play();
       // Landing on a Stone pushes the target one more tile in the same direction, so the hop
       // carries on for a second tile.
-      Da+=Dp;
+      hopEnd+=hopOffset;
       food-=jumplos;
     }
     // Touching a Turtle after the goal is reached is ignored.
@@ -275,10 +276,10 @@ public class Rabbit : MonoBehaviour {
       }
     }
     if(_dead) {
-      // d2 counts OnGUI calls, which can come several per frame, so the game-over screen waits
-      // about 100 GUI events and not a fixed time.
-      d2++;
-      if(d2>=100) {
+      // deadGuiCount counts OnGUI calls, which can come several per frame, so the game-over screen
+      // waits about 100 GUI events and not a fixed time.
+      deadGuiCount++;
+      if(deadGuiCount>=100) {
         sty=new GUIStyle();
         sty.normal.textColor=Color.white;
         sty.fontSize=20;
@@ -298,7 +299,6 @@ public class Rabbit : MonoBehaviour {
   void Update() {
     //タイトル画面に戻る
     if(Input.GetKey(KeyCode.Escape)) {
-      int i=0;
       Application.LoadLevel(Title);
     }
     // Hunger at or below zero is a death, checked before movement each frame.
@@ -326,8 +326,8 @@ public class Rabbit : MonoBehaviour {
     // a is held at 100 while dead, so the hop timer cannot fire.
     a=100;
 
-    // d makes the death sound, blood and BGM stop happen on the first dead frame only.
-    if(d) {
+    // firstDeadFrame makes the death sound, blood and BGM stop happen on the first dead frame only.
+    if(firstDeadFrame) {
       sound.clip=sibo;
       sound.Play();
       GameObject bgm=GameObject.Find("BGM");
@@ -338,7 +338,7 @@ public class Rabbit : MonoBehaviour {
       if(debug_gameover)
         map.GetComponent<MapParent>().ExplodeField();
       audio.Stop();
-      d=false;
+      firstDeadFrame=false;
     }
     spr.enabled=false;
     ani.enabled=false;
@@ -361,68 +361,68 @@ public class Rabbit : MonoBehaviour {
 
     // A new direction is read only between hops; a hop already in progress runs to its end.
     if(!wait) {
-      _D=Vector3.zero;
+      step=Vector3.zero;
       if(Input.GetKey(KeyCode.UpArrow)) {
         direction.z=0;
         wait=true;
-        D=base.transform.position;
-        CD=camera.transform.position;
-        Dp=new Vector2(0,0.32f);
-        Da=D+new Vector2(0,0.32f);
-        // Only the moving axis gets a speed; _D is cleared above, so the other axis stays 0.
-        _D.y=V;
+        hopStart=transform.position;
+        cameraStart=camera.transform.position;
+        hopOffset=new Vector2(0,0.32f);
+        hopEnd=hopStart+new Vector2(0,0.32f);
+        // Only the moving axis gets a speed; step is cleared above, so the other axis stays 0.
+        step.y=stepSize;
         animator.SetBool("move",true);
       }
       else if(Input.GetKey(KeyCode.DownArrow)) {
         direction.z=180;
         wait=true;
-        D=base.transform.position;
-        CD=camera.transform.position;
-        Dp=new Vector2(0,-0.32f);
-        Da=D+new Vector2(0,-0.32f);
-        _D.y=-V;
+        hopStart=transform.position;
+        cameraStart=camera.transform.position;
+        hopOffset=new Vector2(0,-0.32f);
+        hopEnd=hopStart+new Vector2(0,-0.32f);
+        step.y=-stepSize;
         animator.SetBool("move",true);
       }
       else if(Input.GetKey(KeyCode.RightArrow)) {
         direction.z=-90;
         wait=true;
-        D=base.transform.position;
-        CD=camera.transform.position;
-        Dp=new Vector2(0.32f,0);
-        Da=D+new Vector2(0.32f,0);
-        _D.x=V;
+        hopStart=transform.position;
+        cameraStart=camera.transform.position;
+        hopOffset=new Vector2(0.32f,0);
+        hopEnd=hopStart+new Vector2(0.32f,0);
+        step.x=stepSize;
         animator.SetBool("move",true);
       }
       else if(Input.GetKey(KeyCode.LeftArrow)) {
         direction.z=90;
         wait=true;
-        D=base.transform.position;
-        CD=camera.transform.position;
-        Dp=new Vector2(-0.32f,0);
-        Da=D+new Vector2(-0.32f,0);
-        _D.x=-V;
+        hopStart=transform.position;
+        cameraStart=camera.transform.position;
+        hopOffset=new Vector2(-0.32f,0);
+        hopEnd=hopStart+new Vector2(-0.32f,0);
+        step.x=-stepSize;
         animator.SetBool("move",true);
       }
     }
     //RawVector3はそのままなので一回VECTOR２に戻してる。
     if(wait) {
-      // A hop ends within 0.01 of the target, and the position snaps to Da so rounding errors do
-      // not build up.
-      if((Mathf.Abs(Da.x-this.transform.position.x)<=0.01f&&Mathf.Abs(Da.y-this.transform.position.y)<=0.01f)||
+      // A hop ends within 0.01 of the target, and the position snaps to hopEnd so rounding errors
+      // do not build up.
+      if((Mathf.Abs(hopEnd.x-this.transform.position.x)<=0.01f&&Mathf.Abs(hopEnd.y-this.transform.position.y)<=0.01f)||
         (debug&&Input.GetKey(KeyCode.C))) {
         //音を再生する
         sound.clip=asioto;
         sound.Play();
-        transform.position=Da;
-        // The camera follows the snapped tile and keeps its own z from CD.
-        camera.transform.position=new Vector3(Da.x,Da.y,CD.z);
+        transform.position=hopEnd;
+        // The camera follows the snapped tile and keeps its own z from cameraStart.
+        camera.transform.position=new Vector3(hopEnd.x,hopEnd.y,cameraStart.z);
         wait=false;
         animator.SetBool("move",false);
       }
       else {
         if(a<=0) {
-          transform.position+=new Vector3(_D.x,_D.y,0);
-          camera.transform.position+=new Vector3(_D.x,_D.y,0);
+          transform.position+=new Vector3(step.x,step.y,0);
+          camera.transform.position+=new Vector3(step.x,step.y,0);
           a=3;
         }
       }
