@@ -105,13 +105,13 @@ public static class Program {
                     break;
                 case '>': case '<': case '^': case 'v':
                     TurtleMove turtle = Tile("Turtle", "Turtle", map, x, y, 0.3f).AddComponent<TurtleMove>();
-                    turtle.i_rot = (TurtleMove.wd)"><^v".IndexOf(rows[row][col]);
-                    turtle.i_speed = TurtleMove.sp.HIGH;
+                    turtle.i_rot = (TurtleMove.Direction)"><^v".IndexOf(rows[row][col]);
+                    turtle.i_speed = TurtleMove.Speed.HIGH;
                     break;
                 case 'M':
                     Maton maton = Tile("Maton", "Maton", map, x, y).AddComponent<Maton>();
-                    maton.itag1 = Maton.i_tag.LEFT;
-                    maton.itag2 = Maton.i_tag.RIGHT;
+                    maton.itag1 = Maton.Direction.LEFT;
+                    maton.itag2 = Maton.Direction.RIGHT;
                     break;
                 case 's':
                     WaterSwitch button = Tile("WaterSwitch", "Switch", water, x, y).AddComponent<WaterSwitch>();

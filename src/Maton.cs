@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class Maton : MonoBehaviour {
-	public enum i_tag {
+	public enum Direction {
 		RIGHT,//右向き.
 		LEFT,//左向き.
 		BACK,//後向き.
@@ -10,8 +10,8 @@ public class Maton : MonoBehaviour {
 	/// <summary>
 	/// The two directions between which a turtle is turned on alternate passes.
 	/// </summary>
-	public i_tag itag1;
-	public i_tag itag2;
+	public Direction itag1;
+	public Direction itag2;
 	public Vector3 maton;
 	public Vector3 maton1;//分割
 	public Vector3 maton2;//分割
@@ -38,15 +38,15 @@ public class Maton : MonoBehaviour {
 		maton2=new Vector3();
 		On_Off=false;
 
-		if(itag1==i_tag.RIGHT) { maton1=_right; }
-		if(itag1==i_tag.LEFT) { maton1=_left; }
-		if(itag1==i_tag.FRONT) { maton1=_front; }
-		if(itag1==i_tag.BACK) { maton1=_back; }
+		if(itag1==Direction.RIGHT) { maton1=_right; }
+		if(itag1==Direction.LEFT) { maton1=_left; }
+		if(itag1==Direction.FRONT) { maton1=_front; }
+		if(itag1==Direction.BACK) { maton1=_back; }
 
-		if(itag2==i_tag.RIGHT) { maton2=_right; }
-		if(itag2==i_tag.LEFT) { maton2=_left; }
-		if(itag2==i_tag.FRONT) { maton2=_front; }
-		if(itag2==i_tag.BACK) { maton2=_back; }
+		if(itag2==Direction.RIGHT) { maton2=_right; }
+		if(itag2==Direction.LEFT) { maton2=_left; }
+		if(itag2==Direction.FRONT) { maton2=_front; }
+		if(itag2==Direction.BACK) { maton2=_back; }
 		// The first turtle to touch this marker turns to itag1; TurtleMove then swaps the marker
 		// to the other direction.
 		maton=maton1;

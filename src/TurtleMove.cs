@@ -3,7 +3,7 @@ using UnityEngine;
 public class TurtleMove: MonoBehaviour {
 
 	//setter
-	public enum sp {
+	public enum Speed {
 		/// <summary>
 		/// Per-frame move distances: DEFAULT 0.01, HIGH 0.02, CRAZY 0.03, STOP 0. LOW sets no speed
 		/// and so stays at 0.
@@ -14,18 +14,18 @@ public class TurtleMove: MonoBehaviour {
 		HIGH=3,
 		CRAZY=4
 	}
-	public enum wd {
+	public enum Direction {
 		RIGHT=0,
 		LEFT=1,
 		FRONT=2,
 		BACK=3
 	}
 	private float speed;
-	public sp i_speed;
-	private sp ispeed;
+	public Speed i_speed;
+	private Speed ispeed;
 	
-	public wd i_rot;
-	private wd irot;
+	public Direction i_rot;
+	private Direction irot;
 
 	private float precount;
 	private float nowcount;
@@ -38,10 +38,10 @@ public class TurtleMove: MonoBehaviour {
 	void Start () {
 		
 		speed=0;
-		ispeed=sp.DEFAULT;
+		ispeed=Speed.DEFAULT;
 
 		ispeed=i_speed;
-		irot=wd.RIGHT;
+		irot=Direction.RIGHT;
 
 		irot=i_rot;
 
@@ -49,22 +49,22 @@ public class TurtleMove: MonoBehaviour {
 		_direction=new Vector2(0,1);
 		col=true;
 
-		if(irot==wd.RIGHT)
+		if(irot==Direction.RIGHT)
 		transform.rotation=Quaternion.Euler(Vector3.forward*270);
-		if(irot==wd.LEFT){
+		if(irot==Direction.LEFT){
 			transform.rotation=Quaternion.Euler(Vector3.forward*90);
 		}
-		if(irot==wd.FRONT){
+		if(irot==Direction.FRONT){
 			transform.rotation=Quaternion.Euler(Vector3.forward*0);
 		}
-		if(irot==wd.BACK){
+		if(irot==Direction.BACK){
 			transform.rotation=Quaternion.Euler(Vector3.forward*180);
 		}
 
-		if(ispeed==sp.DEFAULT) { speed=0.01f; }
-		if(ispeed==sp.STOP) { speed=0f; }
-		if(ispeed==sp.HIGH) { speed=0.02f; }
-		if(ispeed==sp.CRAZY) { speed=0.03f; }
+		if(ispeed==Speed.DEFAULT) { speed=0.01f; }
+		if(ispeed==Speed.STOP) { speed=0f; }
+		if(ispeed==Speed.HIGH) { speed=0.02f; }
+		if(ispeed==Speed.CRAZY) { speed=0.03f; }
 
 		precount=0;
 		nowcount=500;

@@ -201,7 +201,7 @@ public class StageTests : Play {
     [Fact]
     public void TurtleTurnsAtMarkersAndWalls() {
         Stage("W>..MW", "WWWW.W");
-        Find<Maton>("Maton").itag2 = Maton.i_tag.BACK;
+        Find<Maton>("Maton").itag2 = Maton.Direction.BACK;
         Transform turtle = GameObject.Find("Turtle").transform;
         Run(1);
         Assert.Equal(0.34f, turtle.position.x, 3);
