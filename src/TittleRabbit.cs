@@ -47,7 +47,7 @@ public class TittleRabbit : MonoBehaviour {
     
     void Update() {
         // 今ウサギが着地しているかどうか
-        bool yupper = Physics2D.OverlapPoint(groundChecker.position) != null ? true : false;
+        bool isGrounded = Physics2D.OverlapPoint(groundChecker.position) != null;
         bool xmoved = false;
 
         // Xの移動
@@ -88,7 +88,7 @@ public class TittleRabbit : MonoBehaviour {
         }
 
         // 歩いたり飛んだり
-        if(yupper) {
+        if(isGrounded) {
             spriteRenderer.sprite = walkSprites[index];
         }else{
             spriteRenderer.sprite = jumpSprites[0];
@@ -96,7 +96,7 @@ public class TittleRabbit : MonoBehaviour {
 
         // ジャンプ
         if(Input.GetKeyDown(KeyCode.Z)) {
-            if(yupper) {
+            if(isGrounded) {
                 spriteRenderer.sprite = jumpSprites[0];
                 rigid.AddForce(addedForce);
                 audioSource.Play();
