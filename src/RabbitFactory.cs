@@ -3,7 +3,7 @@ using UnityEngine;
 public class RabbitFactory : MonoBehaviour {
     public GameObject autoRabbitPrefab;
     public float percentage = 30;
-    public Vector3 generatingPosition=new Vector3(0,0,0);
+    public Vector3 generatingPosition=Vector3.zero;
 
 	// Update is called once per frame
 	void Update () {
@@ -11,7 +11,7 @@ public class RabbitFactory : MonoBehaviour {
         // per frame.
         if (Director.Percentage(percentage))
         {
-            GameObject _rabbit=Instantiate(autoRabbitPrefab,generatingPosition,Quaternion.Euler(new Vector3(0,0,0))) as GameObject;
+            Instantiate(autoRabbitPrefab,generatingPosition,Quaternion.identity);
         }
 	}
 }

@@ -10,7 +10,7 @@ public class RabbitStarter : MonoBehaviour {
 	void Start () {
 		// Spawns the player at this marker and passes in the camera and next stage, because the
 		// prefab cannot reference scene objects itself.
-		GameObject _rabbit=Instantiate(rabbit,gameObject.transform.position,Quaternion.Euler(new Vector3(0,0,0))) as GameObject;
+		GameObject _rabbit=Instantiate(rabbit,gameObject.transform.position,Quaternion.identity) as GameObject;
 		_rabbit.GetComponent<Rabbit>().camera=mainCamera;
 		_rabbit.GetComponent<Rabbit>().nextstage=nextstagename;
 	}

@@ -79,6 +79,7 @@ namespace UnityEngine {
     // Rotations are about z only, kept as the angle in degrees from 0 to 360.
     public struct Quaternion {
         public Vector3 eulerAngles;
+        public static Quaternion identity { get { return new Quaternion(); } }
 
         public static Quaternion Euler(Vector3 euler) {
             return new Quaternion { eulerAngles = new Vector3(0, 0, (euler.z % 360 + 360) % 360) };
