@@ -22,9 +22,6 @@ public class Maton : MonoBehaviour {
 	private Vector3 _front;
 	private Vector3 _back;
 
-	private float nowcount;
-	private float precount;
-	bool col;
 	void Start () {
 		
 		// The z angles are in degrees and match TurtleMove: right 270, left 90, front 0, back 180.
@@ -51,8 +48,5 @@ public class Maton : MonoBehaviour {
 		// to the other direction.
 		maton=maton1;
 		On_Off=true;
-
-		nowcount=500;
-		precount=0;
 	}
 }

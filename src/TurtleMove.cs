@@ -32,7 +32,6 @@ public class TurtleMove: MonoBehaviour {
 	bool col;
 	
 	private Vector2 _direction;
-	private Vector3 _rotation;
 
 	// Use this for initialization
 	void Start () {
